@@ -23,7 +23,7 @@ public class BubbleGame : MonoBehaviour {
 
 	public TextMeshProUGUI popText;
 	public Color32[] TextColor;
-	private void Awake()
+	private void OnEnable()
 	{
 
 		MessageDispatcher.AddListener("BubbleGame", onBubbleGame, true);

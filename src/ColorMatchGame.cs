@@ -29,7 +29,7 @@ public class ColorMatchGame : MonoBehaviour {
 	GameObject lineGroup;
 	string objectname;
 	// Use this for initialization
-	void Awake () {
+	void OnEnable () {
 
 		MessageDispatcher.AddListener("ColorMatchGame", OnColorMatchGame, true);
 		MessageDispatcher.AddListener("ColorMatchGameUp", OnColorMatchGameUp, true);

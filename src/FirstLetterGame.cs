@@ -26,7 +26,7 @@ using com.ootii.Messages;
 	private string[] letterString = {"a","b","c","d","e","f","g","h","i","j","k","l","m",
 		"n","o","p","q","r","s","t","u","v","w","x","y","z"
         };
-    private void Awake()
+    private void OnEnable()
     {
        
         MessageDispatcher.AddListener("FirstLetterGame", OnFirstLetterGame, true);

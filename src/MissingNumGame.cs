@@ -25,7 +25,7 @@ using com.ootii.Messages;
 	private bool correct1;
 	private bool correct2;
 	Vector3[] defaultPost;
-    private void Awake()
+    private void OnEnable()
     {
        
         MessageDispatcher.AddListener("MissingNumGame", OnMissingNumGame, true);

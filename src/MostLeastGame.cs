@@ -23,7 +23,7 @@ using DG.Tweening;
 	 
      public TMPro.TextMeshProUGUI textQuestion;
 	
-    private void Awake()
+    private void OnEnable()
     {
        
         MessageDispatcher.AddListener("MostLeastGame", OnMostLeastGame, true);

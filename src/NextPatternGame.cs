@@ -25,7 +25,7 @@ public class NextPatternGame : MonoBehaviour
 	private int answerPick;
 	private int pattern1;
 	private int pattern2;
-	void Awake (){
+	void OnEnable (){
 		MessageDispatcher.AddListener ("NextPatternGame",OnNextPatternGame);
 	}
 

@@ -46,7 +46,7 @@ public class NumberMatchGame : MonoBehaviour
 	GameObject lineGroup;
 	string objectname;
 
-	void Awake (){
+	void OnEnable (){
 		MessageDispatcher.AddListener ("NumberMatchGame",OnNumberMatchGame);
 		MessageDispatcher.AddListener ("NumberMatchGameUp",OnNumberMatchGameUp);
 		MessageDispatcher.AddListener ("NumberMatchGameDrag",OnNumberMatchGameDrag);

@@ -29,7 +29,7 @@ public class ObjectMatchGame : MonoBehaviour
 	GameObject lineGroup;
 	string objectname;
 
-	void Awake (){
+	void OnEnable (){
 		MessageDispatcher.AddListener ("ObjectMatchGame",OnObjectMatchGame);
 		MessageDispatcher.AddListener ("ObjectMatchGameUp",OnObjectMatchGameUp);
 		MessageDispatcher.AddListener ("ObjectMatchGameDrag",OnObjectMatchGameDrag);

@@ -16,7 +16,7 @@ public class PatternGame : MonoBehaviour {
     private int pattern1;
     private int pattern2;
 
-    void Awake() {
+    void OnEnable() {
         com.ootii.Messages.MessageDispatcher.AddListener("PatternGame", OnPatternGame,true);
     }
 

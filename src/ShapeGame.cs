@@ -23,7 +23,7 @@ public class ShapeGame : MonoBehaviour {
     private GameObject lineGroup;
     private string objectname;   
 	
-    void Awake(){
+    void OnEnable(){
         com.ootii.Messages.MessageDispatcher.AddListener("ShapeGame", OnShapeGame,true);
         com.ootii.Messages.MessageDispatcher.AddListener("ShapeGameUp", OnShapeGameUp,true);
         com.ootii.Messages.MessageDispatcher.AddListener("ShapeGameDrag", OnShapeGameDrag,true);

@@ -14,7 +14,7 @@ public class SizeGame : MonoBehaviour {
     private int bigsmall;
     public TextMeshProUGUI textQuestion;
 
-    void Awake() {
+    void OnEnable() {
         com.ootii.Messages.MessageDispatcher.AddListener("SizeGame", onSizeGame,true);
     }
     void OnDisable() {
