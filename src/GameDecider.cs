@@ -36,13 +36,10 @@ public class GameDecider : MonoBehaviour {
 
     }
     /// <summary>
-    /// The start flag is cleared before it is tested, so the else branch below never runs and every
-    /// call asks AdManager first.
+    /// The first round, sent from Start, goes straight to OnStartGame; every later call asks
+    /// AdManager first.
     /// </summary>
     private void decideGame(IMessage rMessage) {
-        if (start) {
-            start = false;
-        }
         if (!start) {
             if (!GameObject.Find("AdManager").GetComponent<AdManager>().OnCheckAds())
             {
@@ -63,6 +60,7 @@ public class GameDecider : MonoBehaviour {
         }
         else
         {
+            start = false;
             OnStartGame();
         }
     }
@@ -74,12 +72,12 @@ public class GameDecider : MonoBehaviour {
             gameList[i].SetActive(false);
         }
         
-        // Level 12 stands for past the last level. Random.Range(0, 11) with ints excludes 11, so a
-        // random pick gives 0 to 10 and PatternGame is never chosen that way.
+        // Level 12 stands for past the last level. Random.Range with ints excludes its upper bound,
+        // so Range(0, 12) picks any of the twelve games, 0 to 11.
         int level = mainAppManager.levelNumber;
         if (level == 12)
         {
-            level = UnityEngine.Random.Range(0, 11);
+            level = UnityEngine.Random.Range(0, 12);
         }
         levelNum = level;
         // The case value doubles as the index into gameList, so the list order must match these
