@@ -53,13 +53,15 @@ public class BubbleGame : MonoBehaviour {
 				arrayNum[i]=UnityEngine.Random.Range(1,20);
 			}
 		} while (numtoFind==arrayNum[0] || numtoFind == arrayNum[1] || numtoFind == arrayNum[2] || numtoFind == arrayNum[3] || numtoFind == arrayNum[4] || numtoFind == arrayNum[5] || numtoFind == arrayNum[6] || numtoFind == arrayNum[7] || numtoFind == arrayNum[8] || numtoFind == arrayNum[9] || numtoFind == arrayNum[10] || numtoFind == arrayNum[11] || numtoFind == arrayNum[12] || numtoFind == arrayNum[13] || numtoFind == arrayNum[14] || numtoFind == arrayNum[15] || numtoFind == arrayNum[16] || numtoFind == arrayNum[17] || numtoFind == arrayNum[18] || numtoFind == arrayNum[19]);
-		// The intended count is 6 or 7. Slots are drawn from 0 to 14 with repeats allowed, so
-		// fewer distinct bubbles may show the target, and bubbles 15 to 19 never do.
+		// 6 or 7 bubbles show the target. Each slot is redrawn until it differs from those before
+		// it, so the slots are distinct; they come from 0 to 14, so bubbles 15 to 19 never do.
 		totalCorrect= UnityEngine.Random.Range(6,8);
 		int[] randomCorrect=new int[totalCorrect];
 		for (int i = 0; i < totalCorrect; i++)
 		{
-			randomCorrect[i]=UnityEngine.Random.Range(0,15);
+			do {
+				randomCorrect[i]=UnityEngine.Random.Range(0,15);
+			} while (Array.IndexOf(randomCorrect, randomCorrect[i], 0, i) >= 0);
 			arrayNum[(randomCorrect[i])]=numtoFind;
 		}
 		questionText.text="Pop the bubbles with the number "+numtoFind;
