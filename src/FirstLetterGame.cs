@@ -62,10 +62,10 @@ using com.ootii.Messages;
 		textmissing.text = imagesQuestion[pickSprite].name;
 		frameImage.sprite =  imagesQuestion[pickSprite];
 		
-		// Replace blanks every occurrence of the first letter, not just the first one; for example
-		// "dad" becomes "_a_".
+		// Only the first letter is blanked, even where it comes again; for example "dad" becomes
+		// "_ad".
 		string c =textmissing.text.Substring(0, 1);
-		string d = textmissing.text.Replace(c,"_");		
+		string d = "_" + textmissing.text.Substring(1);		
 		
 		textmissing.text=d;
 		letterPick=0;
