@@ -63,7 +63,7 @@ public static class Program
                 text && go.name != "Question" ? " \"" + text.text + "\"" : "",
                 scale.x != 1 ? string.Format(CultureInfo.InvariantCulture, " scale {0:0.00}", scale.x) : "",
                 button && button.enabled ? " [tap]" : "",
-                collider && collider.enabled ? " [drag]" : "",
+                collider && collider.enabled && go.GetComponent<DragScript>().enabled ? " [drag]" : "",
                 lineRenderer ? " from " + Point(lineRenderer.GetPosition(0)) + " to " + Point(lineRenderer.GetPosition(1))
                     + " colour " + string.Join(",", lineRenderer.startColor.r, lineRenderer.startColor.g, lineRenderer.startColor.b) : "");
         }

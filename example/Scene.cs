@@ -144,18 +144,8 @@ public static class Scene
 
         decider.gameList.Add(PatternGame<NextPatternGame>(patterns, questionMark, question));
 
-        root = Make("FirstLetterGame", null, 0, 0);
-        FirstLetterGame firstLetter = root.AddComponent<FirstLetterGame>();
-        firstLetter.btnObject = Tiles(root, "FistLetterDrop", 5);
-        firstLetter.imagesQuestion = pictures;
-        firstLetter.letterImages = letters;
-        firstLetter.textmissing = Text("Word", root, 0, 1);
-        firstLetter.dropBtn = firstLetter.textmissing.gameObject;
-        firstLetter.textQuestion = question;
-        firstLetter.frameImage = Picture("Picture", root, 0, 3);
-        decider.gameList.Add(root);
-
-        decider.gameList.Add(Make("SpellGame", null, 0, 0));
+        decider.gameList.Add(LetterGame<FirstLetterGame>("FistLetterDrop", 5, pictures, letters, question));
+        decider.gameList.Add(LetterGame<SpellGame>("SpellDrop", 6, pictures, letters, question));
         decider.gameList.Add(MatchGame<ShapeGame>(Sprites("circle", "square", "triangle", "star", "heart"), question, linePrefab));
         decider.gameList.Add(MatchGame<NumberMatchGame>(numbers, question, linePrefab));
         decider.gameList.Add(MatchGame<ObjectMatchGame>(Sprites("ball", "cup", "hat", "shoe", "book"), question, linePrefab));
@@ -175,6 +165,22 @@ public static class Scene
         game.textQuestion = question;
         game.spriteNum = numbers;
         game.bubbles = Choices(root, i => game.checkifCorrect(i), true);
+        return root;
+    }
+
+    /// <summary>A picture, its word, which is the drop target, and letter tiles below.</summary>
+    static GameObject LetterGame<T>(string messageName, int tiles, Sprite[] pictures, Sprite[] letters, TextMeshProUGUI question) where T : MonoBehaviour, new()
+    {
+        GameObject root = Make(typeof(T).Name, null, 0, 0);
+        dynamic game = root.AddComponent<T>();
+        game.btnObject = Tiles(root, messageName, tiles);
+        game.imagesQuestion = pictures;
+        game.letterImages = letters;
+        TextMeshProUGUI word = Text("Word", root, 0, 1);
+        game.textmissing = word;
+        game.dropBtn = word.gameObject;
+        game.textQuestion = question;
+        game.frameImage = Picture("Picture", root, 0, 3);
         return root;
     }
 

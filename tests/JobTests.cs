@@ -9,8 +9,8 @@ using Xunit;
 public class JobTests
 {
     [Theory]
-    [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)]
-    [InlineData(7)] [InlineData(8)] [InlineData(9)] [InlineData(10)] [InlineData(11)]
+    [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)]
+    [InlineData(7)] [InlineData(8)] [InlineData(9)] [InlineData(10)] [InlineData(11)] [InlineData(12)]
     public void GameDeciderStartsTheGameOfTheLevel(int level)
     {
         GameDecider decider = Play.Build(level);
@@ -146,6 +146,28 @@ public class JobTests
         Assert.Equal(1, Play.Wrongs);
         Play.DragOnto(right, game.dropBtn);
         Assert.False(right.GetComponent<DragScript>().enabled);
+        Engine.Advance(1.6f);
+        Assert.Equal(2, Play.Rounds.Count);
+    }
+
+    [Fact]
+    public void SpellingTheWordInOrderEndsTheRoundAndAWrongLetterGoesBack()
+    {
+        SpellGame game = Play.Start(6);
+        string word = game.frameImage.sprite.name;
+        Assert.Equal(new string('_', word.Length), game.textmissing.text);
+        GameObject wrong = game.btnObject.First(t => Play.Sprite(t) != word.Substring(0, 1));
+        Vector3 start = wrong.transform.position;
+        Play.DragOnto(wrong, game.dropBtn);
+        Assert.Equal(start, wrong.transform.position);
+        Assert.Equal(1, Play.Wrongs);
+        for (int i = 0; i < word.Length; i++)
+        {
+            Play.DragOnto(game.btnObject.First(t => t.activeSelf && Play.Sprite(t) == word.Substring(i, 1)), game.dropBtn);
+            Assert.Equal(word.Substring(0, i + 1), game.textmissing.text.Substring(0, i + 1));
+        }
+        Assert.Equal(word, game.textmissing.text);
+        Assert.Equal(1, Play.Wrongs);
         Engine.Advance(1.6f);
         Assert.Equal(2, Play.Rounds.Count);
     }
