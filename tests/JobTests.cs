@@ -40,6 +40,15 @@ public class JobTests
         Assert.True(decider.gameBoard.activeSelf);
     }
 
+    [Fact]
+    public void AnAdIsDueOnEveryNthRoundAskedAbout()
+    {
+        Play.Start(1);
+        AdManager ads = GameObject.Find("AdManager").GetComponent<AdManager>();
+        Assert.Equal(new[] { false, false, true, false }, Enumerable.Range(0, 4).Select(i => ads.OnCheckAds()));
+        Assert.True(Advertisement.isShowing);
+    }
+
     static string Label(GameObject bubble) { return bubble.GetComponentInChildren<TextMeshProUGUI>().text; }
 
     [Fact]
