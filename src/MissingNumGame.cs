@@ -90,6 +90,7 @@ using com.ootii.Messages;
 		   btnObject[1].GetComponent<DragScript>().enabled=true;
 		   btnObject[2].GetComponent<DragScript>().enabled=true;
 		   btnObject[3].GetComponent<DragScript>().enabled=true;		   
+		   btnObject[4].GetComponent<DragScript>().enabled=true;
 		
 		// Positions are recorded after reactivation, so OndropNumber and checkifDone restore tiles
 		// to these.

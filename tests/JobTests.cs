@@ -117,6 +117,12 @@ public class JobTests
         Assert.Single(Play.Rounds);
         Engine.Advance(0.4f);
         Assert.Equal(2, Play.Rounds.Count);
+        Assert.All(game.btnObject, t => Assert.True(t.GetComponent<DragScript>().enabled));
+        GameObject fifth = game.btnObject[4];
+        start = fifth.transform.position;
+        Play.DragOnto(fifth, game.imagesObject.First(i => Play.Sprite(i) == "?"));
+        Assert.Equal(start, fifth.transform.position);
+        Assert.Equal(2, Play.Wrongs);
     }
 
     [Theory]
