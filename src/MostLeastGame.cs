@@ -189,6 +189,7 @@ using DG.Tweening;
 			// The correct bubble flies to the origin, and MyCallback runs after the 1.5-second
 			// move; the other bubbles are hidden until the next round reactivates them.
 			bubbles[num].transform.DOMove(new Vector3(0,0,0),1.5f).OnComplete(MyCallback);		
+			bubbles[num].GetComponent<UnityEngine.UI.Button>().enabled=false;
 			for(int i =0;i<3;i++)
 			{
 				if(i!=num)
@@ -213,6 +214,7 @@ using DG.Tweening;
 	 	bubbles[0].transform.position=btnPos[0];
 		bubbles[1].transform.position=btnPos[1];
 		bubbles[2].transform.position=btnPos[2];
+		bubbles[answer].GetComponent<UnityEngine.UI.Button>().enabled=true;
 		MessageDispatcher.SendMessage(this, "GameDecider", 1, 0);
         MessageDispatcher.SendMessage(this, "QUESTIONOVER", 1f, 0);
 	}

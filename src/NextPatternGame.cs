@@ -117,6 +117,7 @@ public class NextPatternGame : MonoBehaviour
 			// Moves the right button onto the question mark over 1.5 s, and MyCallback runs when
 			// the move ends.
 			buttonImages [num].transform.DOMove (displayObject [4].transform.position, 1.5f).OnComplete (MyCallback);
+			buttonImages [num].GetComponent<Button> ().enabled = false;
 
 			for (int i = 0; i < 3; i++) {
 				if (i != num) {
@@ -141,6 +142,7 @@ public class NextPatternGame : MonoBehaviour
 	/// </summary>
 	public void MyCallback (){
 		buttonImages [answerPick].SetActive (false);
+		buttonImages [answerPick].GetComponent<Button> ().enabled = true;
 		displayObject [4].GetComponent<Image> ().sprite = patternImages [pattern1];
 		buttonImages [0].transform.position = btnPos [0];
 		buttonImages [1].transform.position = btnPos [1];

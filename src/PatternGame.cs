@@ -68,6 +68,7 @@ public class PatternGame : MonoBehaviour {
     public void checkIfCorrect(int num) {
         if (num == answerPick) {
             buttonImages[num].transform.DOMove(displayObject[4].transform.position, 1.5f).OnComplete(MyCallback);
+            buttonImages[num].GetComponent<Button>().enabled = false;
             for (int i = 0; i < 3; i++) { if (i != num)  { buttonImages[i].SetActive(false); } }
             com.ootii.Messages.MessageDispatcher.SendMessage(this, "AUDIOFXCORRECT", 1, 0);
             com.ootii.Messages.MessageDispatcher.SendMessage(this, "OnParticle", buttonImages[num].transform.position, 0);
@@ -82,6 +83,7 @@ public class PatternGame : MonoBehaviour {
 
     public void MyCallback() {
         buttonImages[answerPick].SetActive(false);
+        buttonImages[answerPick].GetComponent<Button>().enabled = true;
     	displayObject[4].GetComponent<Image>().sprite = patternImages[pattern1];
         buttonImages[0].transform.position = btnPos[0];
         buttonImages[1].transform.position = btnPos[1];

@@ -126,6 +126,7 @@ public class SizeGame : MonoBehaviour {
     public void checkifCorrect(int num) {
 	    if(num == answer){
 			bubbles[num].transform.DOMove(new Vector3(0,0,0),1.5f).OnComplete(MyCallback);
+			bubbles[num].GetComponent<Button>().enabled = false;
             for(int i = 0; i < 3; i++) { if (i != num)  { bubbles[i].SetActive(false); } }
 			com.ootii.Messages.MessageDispatcher.SendMessage (this, "OnParticle", bubbles [num].transform.position, 0);
 	        com.ootii.Messages.MessageDispatcher.SendMessage (this, "OnCorrect", 1, 0);
@@ -140,6 +141,7 @@ public class SizeGame : MonoBehaviour {
         bubbles[0].transform.position = btnPos[0];
         bubbles[1].transform.position = btnPos[1];
         bubbles[2].transform.position = btnPos[2];
+        bubbles[answer].GetComponent<Button>().enabled = true;
         com.ootii.Messages.MessageDispatcher.SendMessage(this, "GameDecider", 1, 0f);
         com.ootii.Messages.MessageDispatcher.SendMessage(this, "QUESTIONOVER", 1f, 0f);
     }

@@ -90,6 +90,7 @@ public class JobTests
         Assert.Equal(1, Play.Wrongs);
         GameObject right = choices[System.Array.IndexOf(numbers, answer)];
         Engine.Tap(right);
+        Engine.Tap(right);
         Engine.Advance(1.4f);
         Assert.Equal(new[] { right }, choices.Where(c => c.activeSelf));
         Assert.InRange(Vector2.Distance(right.transform.position, new Vector2(0, 0)), 0, 0.5f);
@@ -138,6 +139,7 @@ public class JobTests
         Engine.Advance(3.5f);
         Assert.Equal("?", Play.Sprite(display[4]));
         Assert.Single(Play.Rounds);
+        Engine.Tap(buttons.First(b => Play.Sprite(b) == next));
         Engine.Tap(buttons.First(b => Play.Sprite(b) == next));
         Engine.Advance(2);
         Assert.Equal(next, Play.Sprite(display[4]));
