@@ -60,9 +60,8 @@ public class ColorMatchGame : MonoBehaviour {
 		questionText.text="Draw a line to match the colors";
 
 		lineGroup=new GameObject("line group");
-		// Range(0, 11) gives 0 to 10, so the 11 in the last branch never occurs. Each of the four
-		// layouts gets about a quarter of the rolls.
-		int changeCopsRandom=UnityEngine.Random.Range(0,11);
+		// Range(0, 12) gives 0 to 11, three rolls for each of the four layouts.
+		int changeCopsRandom=UnityEngine.Random.Range(0,12);
 		if (changeCopsRandom==0 || changeCopsRandom== 10 || changeCopsRandom== 5)
         {
 			imageObjects[0].transform.position = btnPos[3];

@@ -113,11 +113,11 @@ using com.ootii.Messages;
 			);
 		
 		// Maps the roll to the slot that will hold the correct letter.
-		int i2 = Random.Range(0,14);
+		int i2 = Random.Range(0,15);
 		if(i2 ==0 || i2==8 || i2==11){answerPick=0;}		
 		else if (i2==1 || i2==6 || i2==14){answerPick=1;}
 		else if (i2==2 || i2==13 || i2==10){answerPick=2;}
-		else if (i2==5 || i2==3 || i2==11){answerPick=3;}
+		else if (i2==5 || i2==3 || i2==9){answerPick=3;}
 		else if (i2==12 || i2==7 || i2==4){answerPick=4;}
 		
 		

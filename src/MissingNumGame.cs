@@ -51,7 +51,7 @@ using com.ootii.Messages;
 		
 		questionText.text = "Find the missing numbers";
 		// sD picks both the starting number and the blank positions from the same branches.
-		int sD = Random.Range (0, 11);
+		int sD = Random.Range (0, 12);
 		
 		// rangeNum is 1 to 4, and the slots use sprites rangeNum to rangeNum+4. For example, 2
 		// shows 2,3,4,5,6, so spriteNum needs at least 9 entries.

@@ -54,7 +54,7 @@ public class NextPatternGame : MonoBehaviour
 		btnPos [2] = buttonImages [2].transform.position;
 
 		// Chooses which of the three buttons will hold the right answer.
-		int tmpNum = UnityEngine.Random.Range (0, 8);
+		int tmpNum = UnityEngine.Random.Range (0, 9);
 
 
 		if (tmpNum == 0 || tmpNum == 8 || tmpNum == 5) {

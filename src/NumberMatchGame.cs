@@ -89,7 +89,7 @@ public class NumberMatchGame : MonoBehaviour
 
 		// Picks one of a few fixed orders for the pictures. The words never move, so a word and
 		// its picture usually end up in different rows.
-		int tmpNum = UnityEngine.Random.Range (0, 11);
+		int tmpNum = UnityEngine.Random.Range (0, 12);
 
 		if (tmpNum == 0 || tmpNum == 10 || tmpNum == 5) {
 			imageObjects [0].transform.position = btnPos [3];

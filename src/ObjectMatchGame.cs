@@ -72,7 +72,7 @@ public class ObjectMatchGame : MonoBehaviour
 
 		// Picks one of a few fixed orders for the pictures. The words never move, so the partner
 		// is usually in another row.
-		int tmpNum = UnityEngine.Random.Range (0, 11);
+		int tmpNum = UnityEngine.Random.Range (0, 12);
 
 		if (tmpNum == 0 || tmpNum == 10 || tmpNum == 5) {
 			imageObjects [0].transform.position = btnPos [3];

@@ -37,7 +37,7 @@ public class PatternGame : MonoBehaviour {
         btnPos[1] = buttonImages[1].transform.position;
         btnPos[2] = buttonImages[2].transform.position;
 
-        int ranAnswer = UnityEngine.Random.Range(0, 8);
+        int ranAnswer = UnityEngine.Random.Range(0, 9);
         if (ranAnswer == 0 || ranAnswer == 8 || ranAnswer == 5) { answerPick = 0; }
         else if (ranAnswer == 1 || ranAnswer == 7 || ranAnswer == 4) { answerPick = 1; }
         else if (ranAnswer == 2 || ranAnswer == 6 || ranAnswer == 3) { answerPick = 2; }

@@ -52,7 +52,7 @@ public class ShapeGame : MonoBehaviour {
         questionText.text = "Draw a line to match the shapes";
         lineGroup = new GameObject("line group");
 
-        int ranNum = UnityEngine.Random.Range(0, 11);
+        int ranNum = UnityEngine.Random.Range(0, 12);
         //position changer
         if (ranNum == 0 || ranNum == 10 || ranNum == 5) {
             imageObjects[0].transform.position = btnPos[3];
