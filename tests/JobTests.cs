@@ -139,8 +139,9 @@ public class JobTests
         Engine.Advance(3.5f);
         Assert.Equal("?", Play.Sprite(display[4]));
         Assert.Single(Play.Rounds);
-        Engine.Tap(buttons.First(b => Play.Sprite(b) == next));
-        Engine.Tap(buttons.First(b => Play.Sprite(b) == next));
+        GameObject right = buttons.First(b => Play.Sprite(b) == next);
+        Engine.Tap(right);
+        Engine.Tap(right);
         Engine.Advance(2);
         Assert.Equal(next, Play.Sprite(display[4]));
         Assert.Single(Play.Rounds);
