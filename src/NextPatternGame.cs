@@ -83,12 +83,12 @@ public class NextPatternGame : MonoBehaviour
 			ranPick [0] == ranPick [1] ||
 			ranPick [0] == ranPick [2] ||
 			ranPick [1] == ranPick [2] ||
-			pattern1 == ranPick [0] || pattern1 == ranPick [0] || pattern1 == ranPick [0] ||
-			pattern2 == ranPick [0] || pattern2 == ranPick [0] || pattern2 == ranPick [0] ||
-			pattern1 == ranPick [1] || pattern1 == ranPick [1] || pattern1 == ranPick [1] ||
-			pattern2 == ranPick [1] || pattern2 == ranPick [1] || pattern2 == ranPick [1] ||
-			pattern1 == ranPick [2] || pattern1 == ranPick [2] || pattern1 == ranPick [2] ||
-			pattern2 == ranPick [2] || pattern2 == ranPick [2] || pattern2 == ranPick [2]);
+			pattern1 == ranPick [0] ||
+			pattern2 == ranPick [0] ||
+			pattern1 == ranPick [1] ||
+			pattern2 == ranPick [1] ||
+			pattern1 == ranPick [2] ||
+			pattern2 == ranPick [2]);
 
 		// The sequence alternates pattern1 and pattern2, so pattern1 is always the next item.
 		displayObject [0].GetComponent<Image> ().sprite = patternImages [pattern1];

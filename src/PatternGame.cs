@@ -49,8 +49,6 @@ public class PatternGame : MonoBehaviour {
 	    	pattern2 = UnityEngine.Random.Range (0, patternImages.Length);
 	    } while (pattern1 == pattern2
 	        || ranPick [0] == ranPick [1] || ranPick [0] == ranPick [2] || ranPick [1] == ranPick [2]
-	        || pattern1 == ranPick [0] || pattern2 == ranPick [0] || pattern1 == ranPick [1] || pattern2 == ranPick [1] || pattern1 == ranPick [2] || pattern2 == ranPick [2] 
-	        || pattern1 == ranPick [0] || pattern2 == ranPick [0] || pattern1 == ranPick [1] || pattern2 == ranPick [1] || pattern1 == ranPick [2] || pattern2 == ranPick [2]
 	        || pattern1 == ranPick [0] || pattern2 == ranPick [0] || pattern1 == ranPick [1] || pattern2 == ranPick [1] || pattern1 == ranPick [2] || pattern2 == ranPick [2]);
         displayObject[0].GetComponent<Image>().sprite = patternImages[pattern1];
         displayObject[1].GetComponent<Image>().sprite = patternImages[pattern2];
