@@ -190,9 +190,8 @@ public class ColorMatchGame : MonoBehaviour {
 	void OnColorMatchGameDown(IMessage rMessage){
 		GameObject value =(GameObject)rMessage.Data;
 		objectname = value.GetComponent<DragScript>().name;
-		int spriteNum= value.GetComponent<DragScript>().spriteNumber;
-		selectedBtn=spriteNum;
-		lineObject[numLine]=(GameObject)Instantiate(linePrefab,value.transform.position,Quaternion.identity);
+		selectedBtn=value.GetComponent<DragScript>().spriteNumber;
+		lineObject[numLine]=Instantiate(linePrefab,value.transform.position,Quaternion.identity);
 		LineRenderer line=lineObject[numLine].GetComponent<LineRenderer>();
 		line.SetPosition(0, new Vector3(value.transform.position.x,value.transform.position.y,-2));
 		line.SetPosition(1, new Vector3(value.transform.position.x,value.transform.position.y,-2));

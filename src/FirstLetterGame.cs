@@ -65,9 +65,7 @@ using com.ootii.Messages;
 		// Only the first letter is blanked, even where it comes again; for example "dad" becomes
 		// "_ad".
 		string c =textmissing.text.Substring(0, 1);
-		string d = "_" + textmissing.text.Substring(1);		
-		
-		textmissing.text=d;
+		textmissing.text = "_" + textmissing.text.Substring(1);
 		letterPick=0;
 		// Finds the alphabet index of the first letter, which is also used to index letterImages.
 		// If the letter is not one of the lowercase entries, the index stays 0.

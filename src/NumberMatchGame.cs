@@ -234,9 +234,8 @@ public class NumberMatchGame : MonoBehaviour
 	void OnNumberMatchGameDown (IMessage rMessage){
 		GameObject rData = (GameObject)rMessage.Data;
 		objectname = rData.GetComponent<DragScript>().name;
-		int spriteNumber = rData.GetComponent<DragScript> ().spriteNumber;
-		selectedBtn = spriteNumber;
-		lineObject [numLine] = Instantiate (linePrefab,rData.transform .position, Quaternion.identity)as GameObject;
+		selectedBtn = rData.GetComponent<DragScript> ().spriteNumber;
+		lineObject [numLine] = Instantiate (linePrefab,rData.transform .position, Quaternion.identity);
 		LineRenderer line = lineObject [numLine].GetComponent<LineRenderer> ();
 
 		// Both ends begin at the pressed object, so the line has no length until the first drag.

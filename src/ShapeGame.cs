@@ -153,9 +153,8 @@ public class ShapeGame : MonoBehaviour {
     void OnShapeGameDown(com.ootii.Messages.IMessage rMessage) {
         GameObject rayCast = (GameObject)rMessage.Data;
         objectname = rayCast.GetComponent<DragScript>().name;
-        int spriteNum1 = rayCast.GetComponent<DragScript>().spriteNumber;
-        selectedBtn = spriteNum1;
-        lineObject[numLine] = (GameObject)Instantiate(linePrefab, rayCast.transform.position, Quaternion.identity);
+        selectedBtn = rayCast.GetComponent<DragScript>().spriteNumber;
+        lineObject[numLine] = Instantiate(linePrefab, rayCast.transform.position, Quaternion.identity);
         LineRenderer linechanger = lineObject[numLine].GetComponent<LineRenderer>();
         linechanger.SetPosition(0, new Vector3(rayCast.transform.position.x, rayCast.transform.position.y, -2));
         linechanger.SetPosition(1, new Vector3(rayCast.transform.position.x, rayCast.transform.position.y, -2));
