@@ -61,29 +61,29 @@ public class ColorMatchGame : MonoBehaviour {
 
 		lineGroup=new GameObject("line group");
 		// Range(0, 12) gives 0 to 11, three rolls for each of the four layouts.
-		int changeCopsRandom=UnityEngine.Random.Range(0,12);
-		if (changeCopsRandom==0 || changeCopsRandom== 10 || changeCopsRandom== 5)
+		int ranLayout=UnityEngine.Random.Range(0,12);
+		if (ranLayout==0 || ranLayout== 10 || ranLayout== 5)
         {
 			imageObjects[0].transform.position = btnPos[3];
 			imageObjects[1].transform.position = btnPos[2];
 			imageObjects[2].transform.position = btnPos[0];
 			imageObjects[3].transform.position = btnPos[1];
 		}
-		else if (changeCopsRandom == 1 || changeCopsRandom == 8 || changeCopsRandom == 4)
+		else if (ranLayout == 1 || ranLayout == 8 || ranLayout == 4)
 		{
 			imageObjects[0].transform.position = btnPos[3];
 			imageObjects[1].transform.position = btnPos[1];
 			imageObjects[2].transform.position = btnPos[2];
 			imageObjects[3].transform.position = btnPos[0];
 		}
-		else if (changeCopsRandom == 2 || changeCopsRandom == 7 || changeCopsRandom == 9)
+		else if (ranLayout == 2 || ranLayout == 7 || ranLayout == 9)
 		{
 			imageObjects[0].transform.position = btnPos[0];
 			imageObjects[1].transform.position = btnPos[2];
 			imageObjects[2].transform.position = btnPos[1];
 			imageObjects[3].transform.position = btnPos[3];
 		}
-		else if (changeCopsRandom == 3 || changeCopsRandom == 6 || changeCopsRandom == 11)
+		else if (ranLayout == 3 || ranLayout == 6 || ranLayout == 11)
 		{
 			imageObjects[0].transform.position = btnPos[2];
 			imageObjects[1].transform.position = btnPos[1];

@@ -64,14 +64,14 @@ using com.ootii.Messages;
 		
 		// Only the first letter is blanked, even where it comes again; for example "dad" becomes
 		// "_ad".
-		string c =textmissing.text.Substring(0, 1);
+		string firstLetter =textmissing.text.Substring(0, 1);
 		textmissing.text = "_" + textmissing.text.Substring(1);
 		letterPick=0;
 		// Finds the alphabet index of the first letter, which is also used to index letterImages.
 		// If the letter is not one of the lowercase entries, the index stays 0.
 		for(int i=0;i<letterString.Length;i++)
 		{
-			if(letterString[i]==c)
+			if(letterString[i]==firstLetter)
 			{
 				letterPick=i;
 				break;
@@ -111,12 +111,12 @@ using com.ootii.Messages;
 			);
 		
 		// Maps the roll to the slot that will hold the correct letter.
-		int i2 = Random.Range(0,15);
-		if(i2 ==0 || i2==8 || i2==11){answerPick=0;}		
-		else if (i2==1 || i2==6 || i2==14){answerPick=1;}
-		else if (i2==2 || i2==13 || i2==10){answerPick=2;}
-		else if (i2==5 || i2==3 || i2==9){answerPick=3;}
-		else if (i2==12 || i2==7 || i2==4){answerPick=4;}
+		int ranAnswer = Random.Range(0,15);
+		if(ranAnswer ==0 || ranAnswer==8 || ranAnswer==11){answerPick=0;}		
+		else if (ranAnswer==1 || ranAnswer==6 || ranAnswer==14){answerPick=1;}
+		else if (ranAnswer==2 || ranAnswer==13 || ranAnswer==10){answerPick=2;}
+		else if (ranAnswer==5 || ranAnswer==3 || ranAnswer==9){answerPick=3;}
+		else if (ranAnswer==12 || ranAnswer==7 || ranAnswer==4){answerPick=4;}
 		
 		
 		// Overwrites one distractor with the answer, so the answer must be placed after the

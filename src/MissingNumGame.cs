@@ -50,33 +50,33 @@ using com.ootii.Messages;
 		correct2=false;
 		
 		questionText.text = "Find the missing numbers";
-		// sD picks both the starting number and the blank positions from the same branches.
-		int sD = Random.Range (0, 12);
+		// ranSequence picks both the starting number and the blank positions from the same branches.
+		int ranSequence = Random.Range (0, 12);
 		
 		// rangeNum is 1 to 4, and the slots use sprites rangeNum to rangeNum+4. For example, 2
 		// shows 2,3,4,5,6, so spriteNum needs at least 9 entries.
-		if(sD==0 || sD==11 || sD==4)
+		if(ranSequence==0 || ranSequence==11 || ranSequence==4)
 			{rangeNum=1;}
-		else if(sD==1 || sD==10 || sD==7)
+		else if(ranSequence==1 || ranSequence==10 || ranSequence==7)
 			{rangeNum=2;}
-		else if(sD==2 || sD==9 || sD==5)
+		else if(ranSequence==2 || ranSequence==9 || ranSequence==5)
 			{rangeNum=3;}
-		else if(sD==3 || sD==8 || sD==6)
+		else if(ranSequence==3 || ranSequence==8 || ranSequence==6)
 			{rangeNum=4;}	
 				
 		 pick1=0;
 		 pick2=0;	
 		// pick1 and pick2 are the two blanked slot indices, and they always differ.
-		if(sD==0 || sD==11 || sD==4)		
+		if(ranSequence==0 || ranSequence==11 || ranSequence==4)		
 			{pick1=0;
 			pick2=4;}
-		else if(sD==1 || sD==10 || sD==7)		
+		else if(ranSequence==1 || ranSequence==10 || ranSequence==7)		
 			{pick1=1;
 			pick2=3;}	
-		else if(sD==2 || sD==9 || sD==5)		
+		else if(ranSequence==2 || ranSequence==9 || ranSequence==5)		
 			{pick1=2;
 			pick2=4;}	
-		else if(sD==3 || sD==8 || sD==6)		
+		else if(ranSequence==3 || ranSequence==8 || ranSequence==6)		
 			{pick1=1;
 			pick2=4;}	
 			

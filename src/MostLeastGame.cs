@@ -44,8 +44,8 @@ using DG.Tweening;
 		// pickPos picks the answer bubble: 0 gives bubble 0, 2 or 4 gives bubble 1, and 1 or 3
 		// gives bubble 2.
 		int pickPos = Random.Range (0, 5);
-		// sD 0 or 1 asks for the most; 2, 3 or 4 asks for the least.
-		int sD = Random.Range (0, 5);
+		// ranQuestion 0 or 1 asks for the most; 2, 3 or 4 asks for the least.
+		int ranQuestion = Random.Range (0, 5);
 		
 		btnPos = new Vector3[3];
 		bubbles[0].SetActive(true);
@@ -68,14 +68,14 @@ using DG.Tweening;
 		
 		
 		string msg = string.Empty;
-		if(sD==0 || sD==5 || sD==1)
+		if(ranQuestion==0 || ranQuestion==5 || ranQuestion==1)
 		{
 			bigsmall=0;
 			msg = "which-set-has-the-most-apples";
 		 	textQuestion.text ="Which set has the most apples?";
 		}
 		
-		if(sD==2 || sD==4 || sD==3 )
+		if(ranQuestion==2 || ranQuestion==4 || ranQuestion==3 )
 		{
 			bigsmall=1;
 			msg = "which-set-has-the-least-apples";

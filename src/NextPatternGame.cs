@@ -54,14 +54,14 @@ public class NextPatternGame : MonoBehaviour
 		btnPos [2] = buttonImages [2].transform.position;
 
 		// Chooses which of the three buttons will hold the right answer.
-		int tmpNum = UnityEngine.Random.Range (0, 9);
+		int ranAnswer = UnityEngine.Random.Range (0, 9);
 
 
-		if (tmpNum == 0 || tmpNum == 8 || tmpNum == 5) {
+		if (ranAnswer == 0 || ranAnswer == 8 || ranAnswer == 5) {
 			answerPick = 0;
-		} else if (tmpNum == 1 || tmpNum == 7 || tmpNum == 4) {
+		} else if (ranAnswer == 1 || ranAnswer == 7 || ranAnswer == 4) {
 			answerPick = 1;
-		} else if (tmpNum == 2 || tmpNum == 6 || tmpNum == 3) {
+		} else if (ranAnswer == 2 || ranAnswer == 6 || ranAnswer == 3) {
 			answerPick = 2;
 		}
 

@@ -89,24 +89,24 @@ public class NumberMatchGame : MonoBehaviour
 
 		// Picks one of a few fixed orders for the pictures. The words never move, so a word and
 		// its picture usually end up in different rows.
-		int tmpNum = UnityEngine.Random.Range (0, 12);
+		int ranLayout = UnityEngine.Random.Range (0, 12);
 
-		if (tmpNum == 0 || tmpNum == 10 || tmpNum == 5) {
+		if (ranLayout == 0 || ranLayout == 10 || ranLayout == 5) {
 			imageObjects [0].transform.position = btnPos [3];
 			imageObjects [1].transform.position = btnPos [2];
 			imageObjects [2].transform.position = btnPos [0];
 			imageObjects [3].transform.position = btnPos [1];
-		}else if(tmpNum == 1 || tmpNum == 8 || tmpNum == 4){
+		}else if(ranLayout == 1 || ranLayout == 8 || ranLayout == 4){
 			imageObjects [0].transform.position = btnPos [3];
 			imageObjects [1].transform.position = btnPos [1];
 			imageObjects [2].transform.position = btnPos [2];
 			imageObjects [3].transform.position = btnPos [0];
-		}else if(tmpNum == 2 || tmpNum == 7 || tmpNum == 9){
+		}else if(ranLayout == 2 || ranLayout == 7 || ranLayout == 9){
 			imageObjects [0].transform.position = btnPos [0];
 			imageObjects [1].transform.position = btnPos [2];
 			imageObjects [2].transform.position = btnPos [1];
 			imageObjects [3].transform.position = btnPos [3];
-		}else if(tmpNum == 3 || tmpNum == 6 || tmpNum == 11){
+		}else if(ranLayout == 3 || ranLayout == 6 || ranLayout == 11){
 			imageObjects [0].transform.position = btnPos [2];
 			imageObjects [1].transform.position = btnPos [1];
 			imageObjects [2].transform.position = btnPos [3];

@@ -52,27 +52,27 @@ public class ShapeGame : MonoBehaviour {
         questionText.text = "Draw a line to match the shapes";
         lineGroup = new GameObject("line group");
 
-        int ranNum = UnityEngine.Random.Range(0, 12);
+        int ranLayout = UnityEngine.Random.Range(0, 12);
         //position changer
-        if (ranNum == 0 || ranNum == 10 || ranNum == 5) {
+        if (ranLayout == 0 || ranLayout == 10 || ranLayout == 5) {
             imageObjects[0].transform.position = btnPos[3];
             imageObjects[1].transform.position = btnPos[2];
             imageObjects[2].transform.position = btnPos[0];
             imageObjects[3].transform.position = btnPos[1];
         }
-        else if (ranNum == 1 || ranNum == 8 || ranNum == 4) {
+        else if (ranLayout == 1 || ranLayout == 8 || ranLayout == 4) {
             imageObjects[0].transform.position = btnPos[3];
             imageObjects[1].transform.position = btnPos[1];
             imageObjects[2].transform.position = btnPos[2];
             imageObjects[3].transform.position = btnPos[0];
         }
-        else if (ranNum == 2 || ranNum == 7 || ranNum == 9) {
+        else if (ranLayout == 2 || ranLayout == 7 || ranLayout == 9) {
             imageObjects[0].transform.position = btnPos[0];
             imageObjects[1].transform.position = btnPos[2];
             imageObjects[2].transform.position = btnPos[1];
             imageObjects[3].transform.position = btnPos[3];
         }
-        else if (ranNum == 3 || ranNum == 6 || ranNum == 11) {
+        else if (ranLayout == 3 || ranLayout == 6 || ranLayout == 11) {
             imageObjects[0].transform.position = btnPos[2];
             imageObjects[1].transform.position = btnPos[1];
             imageObjects[2].transform.position = btnPos[3];

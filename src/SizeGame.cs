@@ -23,8 +23,8 @@ public class SizeGame : MonoBehaviour {
 
     void onSizeGame(com.ootii.Messages.IMessage rMessage) {
         UnityEngine.Random.seed = (int)System.DateTime.Now.Ticks;
-        int ranNum1 = UnityEngine.Random.Range(0, 5);
-        int ranNum2 = UnityEngine.Random.Range(0, 5);
+        int pickPos = UnityEngine.Random.Range(0, 5);
+        int ranQuestion = UnityEngine.Random.Range(0, 5);
         btnPos = new Vector3[3];
         bubbles[0].SetActive(true);
         bubbles[1].SetActive(true);
@@ -39,18 +39,18 @@ public class SizeGame : MonoBehaviour {
         bubbles[0].transform.localScale = new Vector3(0f,0f,0f);
         bubbles[1].transform.localScale = new Vector3(0f,0f,0f);
         bubbles[2].transform.localScale = new Vector3(0f,0f,0f);
-        string p = string.Empty;
-        if (ranNum2 == 0 || ranNum2 == 5 || ranNum2 == 1) {
+        string msg = string.Empty;
+        if (ranQuestion == 0 || ranQuestion == 5 || ranQuestion == 1) {
             bigsmall = 0;
-            p = "biggest";
+            msg = "biggest";
             textQuestion.text = "Which one is the biggest?";
         }
-        if (ranNum2 == 2 || ranNum2 == 4 || ranNum2 == 3) {
+        if (ranQuestion == 2 || ranQuestion == 4 || ranQuestion == 3) {
             bigsmall = 1;
-            p = "smallest";
+            msg = "smallest";
             textQuestion.text =   "Which one is the smallest?";
         }
-        if (ranNum1 == 0 || ranNum1 == 5) {
+        if (pickPos == 0 || pickPos == 5) {
             answer = 0;
             if (bigsmall == 0) {
                 do {
@@ -69,7 +69,7 @@ public class SizeGame : MonoBehaviour {
                 || num1 > num2 || num1 > num3);
             }
         }
-        if (ranNum1 == 2 || ranNum1 == 4) {
+        if (pickPos == 2 || pickPos == 4) {
             answer = 1;
             if (bigsmall == 0) {
                 do {
@@ -88,7 +88,7 @@ public class SizeGame : MonoBehaviour {
                 || num2 > num1 || num2 > num3);
             }
         }
-        if (ranNum1 == 1 || ranNum1 == 3) {
+        if (pickPos == 1 || pickPos == 3) {
             answer = 2;
             if (bigsmall == 0) {
                 do {
@@ -119,7 +119,7 @@ public class SizeGame : MonoBehaviour {
 
 
         
-        string[] param = {"SizeGame", p};
+        string[] param = {"SizeGame", msg};
         com.ootii.Messages.MessageDispatcher.SendMessage(this, "QuestionAudio", param, 0);
     }
 
