@@ -176,14 +176,14 @@ public class NumberMatchGame : MonoBehaviour
 	/// word with the same index, and one begun on a word must end on the image with that index.
 	/// </summary>
 	void OnNumberMatchGameUp (IMessage rMessage){
-		Vector3 TargetObject = (Vector3)rMessage.Data;
+		Vector3 pointerPos = (Vector3)rMessage.Data;
 
 		float distanceToGoal = 0;
 
 		if(objectname == "image"){
-			distanceToGoal = Vector2.Distance(TargetObject, textPros[selectedBtn].transform.position);
+			distanceToGoal = Vector2.Distance(pointerPos, textPros[selectedBtn].transform.position);
 		}else if(objectname == "button"){
-			distanceToGoal = Vector2.Distance(TargetObject, imageObjects[selectedBtn].transform.position);
+			distanceToGoal = Vector2.Distance(pointerPos, imageObjects[selectedBtn].transform.position);
 		}
 
 		// A release closer than 1 world unit to the partner counts as a match. Both colliders are
@@ -220,10 +220,10 @@ public class NumberMatchGame : MonoBehaviour
 	/// Moves the free end of the current line to the pointer, at z -2 like the start point.
 	/// </summary>
 	void OnNumberMatchGameDrag (IMessage rMessage){
-		Vector3 TargetObject = (Vector3)rMessage.Data;
+		Vector3 pointerPos = (Vector3)rMessage.Data;
 		if (lineObject [numLine]) {
 			LineRenderer line = lineObject [numLine].GetComponent<LineRenderer> ();
-			line.SetPosition (1, new Vector3(TargetObject.x, TargetObject.y,-2));
+			line.SetPosition (1, new Vector3(pointerPos.x, pointerPos.y,-2));
 		}
 	}
 

@@ -162,14 +162,14 @@ public class ObjectMatchGame : MonoBehaviour
 	/// the same index, and a drag from a word must end on that image.
 	/// </summary>
 	void OnObjectMatchGameUp (IMessage rMessage){
-		Vector3 TargetObject = (Vector3)rMessage.Data;
+		Vector3 pointerPos = (Vector3)rMessage.Data;
 
 		float distanceToGoal = 0;
 
 		if(objectname == "image"){
-			distanceToGoal = Vector2.Distance(TargetObject, textPros[selectedBtn].transform.position);
+			distanceToGoal = Vector2.Distance(pointerPos, textPros[selectedBtn].transform.position);
 		}else if(objectname == "button"){
-			distanceToGoal = Vector2.Distance(TargetObject, imageObjects[selectedBtn].transform.position);
+			distanceToGoal = Vector2.Distance(pointerPos, imageObjects[selectedBtn].transform.position);
 		}
 
 
@@ -207,10 +207,10 @@ public class ObjectMatchGame : MonoBehaviour
 	/// Moves the free end of the current line to the pointer, at z -2.
 	/// </summary>
 	void OnObjectMatchGameDrag (IMessage rMessage){
-		Vector3 TargetObject = (Vector3)rMessage.Data;
+		Vector3 pointerPos = (Vector3)rMessage.Data;
 		if (lineObject [numLine]) {
 			LineRenderer line = lineObject [numLine].GetComponent<LineRenderer> ();
-			line.SetPosition (1, new Vector3(TargetObject.x, TargetObject.y,-2));
+			line.SetPosition (1, new Vector3(pointerPos.x, pointerPos.y,-2));
 		}
 	}
 

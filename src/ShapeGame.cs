@@ -113,13 +113,13 @@ public class ShapeGame : MonoBehaviour {
         textPros[3].GetComponent<BoxCollider2D>().size = new Vector2(121, 50);
     }
     void OnShapeGameUp(com.ootii.Messages.IMessage rMessage) {
-        Vector3 mouseup = (Vector3)rMessage.Data;
+        Vector3 pointerPos = (Vector3)rMessage.Data;
         float dist = 0f;
         if (objectname == "image") {
-            dist = Vector2.Distance(mouseup, textPros[selectedBtn].transform.position);
+            dist = Vector2.Distance(pointerPos, textPros[selectedBtn].transform.position);
         }
         else if (objectname == "button") {
-            dist = Vector2.Distance(mouseup, imageObjects[selectedBtn].transform.position);
+            dist = Vector2.Distance(pointerPos, imageObjects[selectedBtn].transform.position);
         }
         if (dist < 1) {
             textPros[selectedBtn].GetComponent<BoxCollider2D>().enabled = false;
@@ -144,20 +144,20 @@ public class ShapeGame : MonoBehaviour {
         }
     }
     void OnShapeGameDrag(com.ootii.Messages.IMessage rMessage) {
-        Vector3 raycast = (Vector3)rMessage.Data;
+        Vector3 pointerPos = (Vector3)rMessage.Data;
         if (lineObject[crrectNum]) {
-            LineRenderer linechanger = lineObject[numLine].GetComponent<LineRenderer>();
-            linechanger.SetPosition(1, new Vector3(raycast.x, raycast.y, -2));
+            LineRenderer line = lineObject[numLine].GetComponent<LineRenderer>();
+            line.SetPosition(1, new Vector3(pointerPos.x, pointerPos.y, -2));
         }
     }
     void OnShapeGameDown(com.ootii.Messages.IMessage rMessage) {
-        GameObject rayCast = (GameObject)rMessage.Data;
-        objectname = rayCast.GetComponent<DragScript>().name;
-        selectedBtn = rayCast.GetComponent<DragScript>().spriteNumber;
-        lineObject[numLine] = Instantiate(linePrefab, rayCast.transform.position, Quaternion.identity);
-        LineRenderer linechanger = lineObject[numLine].GetComponent<LineRenderer>();
-        linechanger.SetPosition(0, new Vector3(rayCast.transform.position.x, rayCast.transform.position.y, -2));
-        linechanger.SetPosition(1, new Vector3(rayCast.transform.position.x, rayCast.transform.position.y, -2));
+        GameObject rData = (GameObject)rMessage.Data;
+        objectname = rData.GetComponent<DragScript>().name;
+        selectedBtn = rData.GetComponent<DragScript>().spriteNumber;
+        lineObject[numLine] = Instantiate(linePrefab, rData.transform.position, Quaternion.identity);
+        LineRenderer line = lineObject[numLine].GetComponent<LineRenderer>();
+        line.SetPosition(0, new Vector3(rData.transform.position.x, rData.transform.position.y, -2));
+        line.SetPosition(1, new Vector3(rData.transform.position.x, rData.transform.position.y, -2));
         lineObject[numLine].transform.parent = lineGroup.transform;
     }
     IEnumerator endGame() {
