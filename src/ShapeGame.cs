@@ -145,7 +145,7 @@ public class ShapeGame : MonoBehaviour {
     }
     void OnShapeGameDrag(com.ootii.Messages.IMessage rMessage) {
         Vector3 pointerPos = (Vector3)rMessage.Data;
-        if (lineObject[crrectNum]) {
+        if (lineObject[numLine]) {
             LineRenderer line = lineObject[numLine].GetComponent<LineRenderer>();
             line.SetPosition(1, new Vector3(pointerPos.x, pointerPos.y, -2));
         }
