@@ -28,7 +28,6 @@ public class ColorMatchGame : MonoBehaviour {
 	GameObject[] lineObject;
 	GameObject lineGroup;
 	string objectname;
-	// Use this for initialization
 	void OnEnable () {
 
 		MessageDispatcher.AddListener("ColorMatchGame", OnColorMatchGame, true);
