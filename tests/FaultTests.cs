@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using TMPro;
 using Xunit;
 
-/// <summary>The faults of issue 3, each through the scene.</summary>
+/// <summary>Rules that the games rest on, each through the scene.</summary>
 public class FaultTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using TMPro;
 using Xunit;
 
-/// <summary>One test a job of ../shared/JOBS.md, through the example's scene.</summary>
+/// <summary>One test for each thing the app does, through the example's scene.</summary>
 public class JobTests
 {
     [Theory]
