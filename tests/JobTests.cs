@@ -159,7 +159,7 @@ public class JobTests
         Vector3 start = wrong.transform.position;
         Engine.Drag(wrong, new Vector3(0, -4, 0));
         Assert.Equal(new Vector3(0, -4, 0), wrong.transform.position);
-        Engine.Drag(wrong, game.dropBtn.transform.position);
+        Play.DragOnto(wrong, game.dropBtn);
         Assert.Equal(start, wrong.transform.position);
         Assert.Equal(1, Play.Wrongs);
         Play.DragOnto(right, game.dropBtn);
