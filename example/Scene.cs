@@ -95,7 +95,7 @@ public static class Scene
         decider.gameBoard = Make("GameBoard", null, 0, 0);
         decider.oblong = Make("Oblong", null, 0, 0);
         Make("MainAppManager", null, 0, 0).AddComponent<MainAppManager>().levelNumber = level;
-        Make("AdManager", null, 0, 0).AddComponent<AdManager>().adInterval = 3;
+        Make("AdManager", null, 0, 0).AddComponent<AdManager>();
         Make("MusicManager", null, 0, 0).AddComponent<AudioSource>();
         TextMeshProUGUI question = Text("Question", null, 0, 4.5f);
         GameObject prefabs = Make("Prefabs", null, 0, 0);
